@@ -1,0 +1,85 @@
+using System;
+using System.Threading;
+
+using Codice.CM.Common;
+
+namespace Codice.Client.Extension
+{
+	/// <summary>
+	/// Runs the extension's issue load on a worker thread and raises the static EndTasksLoad event
+	/// when it ends, even after a failure.
+	/// </summary>
+	public class AsyncIssueLoader
+	{
+		public AsyncIssueLoader( IAsyncIssueLoad extension )
+		{
+			mExtension = extension;
+		}
+
+		public void Load( )
+		{
+			lock( mLock )
+			{
+				if ( mbIsRunning )
+					return;
+
+				mbIsRunning = true;
+			}
+
+			// The running flag is cleared as soon as the thread starts, so the guard above only
+			// stops concurrent starts, not repeated loads.
+			try
+			{
+				mThread = new Thread( InternalLoad );
+				Localization.SetThreadCulture( mThread );
+
+				mThread.Start( );
+			}
+			finally
+			{
+				lock( mLock )
+				{
+					mbIsRunning = false;
+				} 
+			}
+		}
+
+		public bool HashFinished
+		{
+			get { return mbHashFinished; }
+		}
+
+		private void InternalLoad( )
+		{
+			try
+			{
+				mExtension.LoadIssues( );
+			}
+			catch
+			{
+			}
+			finally
+			{
+				// Set before the event fires so handlers see the finished state.
+				mbHashFinished = true;
+				OnEndTasksLoad( );
+			}
+		}
+
+		private static void OnEndTasksLoad( )
+		{
+			if ( EndTasksLoad != null )
+			{
+				EndTasksLoad( );
+			}
+		}
+
+		public static event EndTasksLoadEventDelegate EndTasksLoad;
+
+		private IAsyncIssueLoad mExtension = null;
+		private Thread mThread = null;
+		private bool mbHashFinished = false;
+		private bool mbIsRunning = false;
+		private object mLock = new Object( );
+	}
+}
