@@ -1,6 +1,5 @@
 using System.Collections;
 using Codice.CM.Common;
-using Codice.CM.Log;
 
 namespace Codice.Client.Extension
 {

@@ -29,7 +29,8 @@ namespace Codice.Client.Extension
         Operation = 1,         // The extension is for SCM operations (like checkin)
         TaskOnBranch = 2,      // it works with tasks on branches
         TaskOnChangeset = 4,   // it works with tasks on changesets
-        TaskQuery = 8       // The extension has its own task search dialog
+        TaskQuery = 8,      // The extension has its own task search dialog
+        TaskProvider = 16   // it loads and opens tasks
     }
 
     /// <summary>
