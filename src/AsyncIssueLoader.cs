@@ -26,8 +26,8 @@ namespace Codice.Client.Extension
 				mbIsRunning = true;
 			}
 
-			// The running flag is cleared as soon as the thread starts, so the guard above only
-			// stops concurrent starts, not repeated loads.
+			// The running flag stays set until the load ends; it is cleared here only when the
+			// thread could not start.
 			try
 			{
 				mThread = new Thread( InternalLoad );
@@ -35,12 +35,13 @@ namespace Codice.Client.Extension
 
 				mThread.Start( );
 			}
-			finally
+			catch
 			{
 				lock( mLock )
 				{
 					mbIsRunning = false;
 				} 
+				throw;
 			}
 		}
 
@@ -60,8 +61,12 @@ namespace Codice.Client.Extension
 			}
 			finally
 			{
-				// Set before the event fires so handlers see the finished state.
+				// Set before the event fires so handlers see the finished state and can load again.
 				mbHashFinished = true;
+				lock( mLock )
+				{
+					mbIsRunning = false;
+				}
 				OnEndTasksLoad( );
 			}
 		}

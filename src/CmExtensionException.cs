@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Runtime.Serialization;
 
 using Codice.CM.Common;
@@ -50,11 +51,10 @@ namespace Codice.Client.Extension
         }
 
         /// <summary>
-        /// The inner exception and the params array are passed as two arguments, so param is not
-        /// spread into separate format arguments.
+        /// The inner exception is the first format argument and the params follow it.
         /// </summary>
         public CmExtensionException(Exception innerException, string messageId, params object[] param)
-            : base(messageId, new object[] { innerException, param })
+            : base(messageId, new object[] { innerException }.Concat(param).ToArray())
         {
         }
 

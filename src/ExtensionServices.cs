@@ -57,15 +57,12 @@ namespace Codice.Client.Extension
 
         private const string PLASTIC_VERSION_STRING = "Plastic version:";
         /// <summary>
-        /// Names with no slash give an empty string, not the whole name.
+        /// The last path segment; a name with no slash is its own last segment.
         /// </summary>
         public static string GetTaskNameFromBranch(string branchName)
         {
-            string result = string.Empty;
-
             int forwardSlashIdx = branchName.LastIndexOf("/");
-            if (forwardSlashIdx > -1)
-                result = branchName.Substring(forwardSlashIdx + 1);
+            string result = branchName.Substring(forwardSlashIdx + 1);
 
             return result;
         }
@@ -377,8 +374,7 @@ namespace Codice.Client.Extension
         }
 
         /// <summary>
-        /// The version is everything after the marker length counted from the string start, so the
-        /// marker must begin the response.
+        /// The version is what follows the marker, wherever the marker stands in the response.
         /// </summary>
         public static bool GetConfigServer(string response, out string version)
         {
@@ -386,9 +382,10 @@ namespace Codice.Client.Extension
             if (response == null)
                 return false;
 
-            if (response.IndexOf(PLASTIC_VERSION_STRING) != -1)
+            int markerIdx = response.IndexOf(PLASTIC_VERSION_STRING);
+            if (markerIdx != -1)
             {
-                version = response.Substring(PLASTIC_VERSION_STRING.Length);
+                version = response.Substring(markerIdx + PLASTIC_VERSION_STRING.Length);
                 version = version.Trim();
                 return true;
             }

@@ -72,16 +72,8 @@ namespace Codice.Client.Extension
             }
             else
             {
-                // For array-typed properties the index is passed as the indexer argument of the
-                // property itself.
-                if (prop.PropertyType.IsArray)
-                    value = prop.GetValue(target, new object[] { arrayIndex });
-                else
-                {
-                    object array = prop.GetValue(target, null);
-                    value = GetIndexedValue(array, arrayIndex);
-
-                }
+                object array = prop.GetValue(target, null);
+                value = GetIndexedValue(array, arrayIndex);
             }
             return value;
         }
