@@ -22,7 +22,7 @@ namespace Codice.Client.Extension.Tests
             public int Priority = 3;
         }
 
-        static ExtensionFieldMapping Map(string from, string to)
+        internal static ExtensionFieldMapping Map(string from, string to)
         {
             return new ExtensionFieldMapping { From = from, To = to };
         }

@@ -9,11 +9,6 @@ namespace Codice.Client.Extension.Tests
 {
     public class SettingsTests
     {
-        static ExtensionFieldMapping Map(string from, string to)
-        {
-            return new ExtensionFieldMapping { From = from, To = to };
-        }
-
         static BaseExtensionConfiguration Load(string file)
         {
             return (BaseExtensionConfiguration)ExtensionServices.LoadConfig(file, typeof(BaseExtensionConfiguration));
@@ -27,7 +22,7 @@ namespace Codice.Client.Extension.Tests
             {
                 ExtensionServices.SaveConfig(file, new BaseExtensionConfiguration {
                     BranchPrefix = "bug", WorkingMode = ExtensionWorkingMode.TaskOnChangeset,
-                    AttributePrefix = "task", FieldMappings = new[] { Map("Summary", "Title") } });
+                    AttributePrefix = "task", FieldMappings = new[] { FieldMappingTests.Map("Summary", "Title") } });
 
                 BaseExtensionConfiguration loaded = Load(file);
                 Assert.Equal("bug", loaded.BranchPrefix);
@@ -63,7 +58,7 @@ namespace Codice.Client.Extension.Tests
                 Assert.Equal("glob", Load(file).BranchPrefix);
 
                 ExtensionServices.SaveConfig(file, new BaseExtensionConfiguration {
-                    BranchPrefix = "loc", FieldMappings = new[] { Map("L1", "Title"), Map("L3", "Owner") } });
+                    BranchPrefix = "loc", FieldMappings = new[] { FieldMappingTests.Map("L1", "Title"), FieldMappingTests.Map("L3", "Owner") } });
 
                 BaseExtensionConfiguration merged = Load(file);
                 Assert.Equal("loc", merged.BranchPrefix);
