@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Reflection;
 
 using Xunit;
 
@@ -7,6 +8,10 @@ namespace Codice.Client.Extension.Tests
 {
     public class TaskTests
     {
+        static readonly string VersionMarker = (string)Array.Find(
+            typeof(ExtensionServices).GetFields(BindingFlags.NonPublic | BindingFlags.Static),
+            f => f.Name.EndsWith("_VERSION_STRING")).GetValue(null);
+
         [Fact]
         public void TextSettersStripTagsAndDecodeEntities()
         {
@@ -60,7 +65,7 @@ namespace Codice.Client.Extension.Tests
         public void ServerVersionIsWhatFollowsTheMarker()
         {
             string version;
-            Assert.True(ExtensionServices.GetConfigServer("Server: Plastic version: 5.4", out version));
+            Assert.True(ExtensionServices.GetConfigServer("Server: " + VersionMarker + " 5.4", out version));
             Assert.Equal("5.4", version);
             Assert.False(ExtensionServices.GetConfigServer("Server: 5.4", out version));
             Assert.False(ExtensionServices.GetConfigServer(null, out version));
