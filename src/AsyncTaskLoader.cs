@@ -135,8 +135,13 @@ namespace Codice.Client.Extension
 			{
 				lock ( mLock )
 				{
-					mWorkThread = null;
+					// A worker aborted by Clean leaves the reference of the one started after it.
+					if ( mWorkThread == Thread.CurrentThread )
+						mWorkThread = null;
 				}
+
+				// Names queued while this batch was fetched start the next load.
+				LoadTasksRequest( );
 			}
 		}
 

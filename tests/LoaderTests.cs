@@ -33,15 +33,10 @@ namespace Codice.Client.Extension.Tests
             return loader;
         }
 
-        // Asks again for what is queued until the condition holds: a request queued while a load
-        // runs waits for the next request.
-        static void Until(AsyncTaskLoader loader, Func<bool> condition)
+        // Waits without asking again: a request queued while a load runs is loaded after it.
+        static void Until(Func<bool> condition)
         {
-            Assert.True(SpinWait.SpinUntil(() =>
-            {
-                loader.RequestTaskInfo(new string[0]);
-                return condition();
-            }, 5000));
+            Assert.True(SpinWait.SpinUntil(condition, 5000));
         }
 
         [Fact]
@@ -50,18 +45,18 @@ namespace Codice.Client.Extension.Tests
             AsyncTaskLoader loader = NewTaskLoader();
             mGate.Reset();
             loader.RequestTaskInfo(new[] { "a" });
-            Until(loader, () => mBatches.Count == 1);
+            Until(() => mBatches.Count == 1);
             loader.RequestTaskInfo(new[] { "b", "c", "a" });
             mGate.Set();
 
-            Until(loader, () => mLoaded == 2);
+            Until(() => mLoaded == 2);
             Assert.Equal(new[] { "a", "b,c" }, mBatches);
             Assert.Equal("info b", loader.GetTaskInfoForBranch("b"));
 
             loader.RequestTaskInfo(new[] { "a", "b", "dev" });
-            Until(loader, () => mBatches.Count == 3);
+            Until(() => mBatches.Count == 3);
             loader.RequestTaskInfo(new[] { "e" });
-            Until(loader, () => mLoaded >= 3 && loader.GetTaskInfoForBranch("e") != null);
+            Until(() => mLoaded >= 3 && loader.GetTaskInfoForBranch("e") != null);
             Assert.Equal(new[] { "a", "b,c", "dev", "e" }, mBatches);
             Assert.Equal(3, mLoaded);
         }
@@ -71,7 +66,7 @@ namespace Codice.Client.Extension.Tests
         {
             AsyncTaskLoader loader = NewTaskLoader();
             loader.RequestTaskInfo(new[] { "down" });
-            Until(loader, () => mBatches.Count == 1);
+            Until(() => mBatches.Count == 1);
             Thread.Sleep(200);
             loader.RequestTaskInfo(new[] { "a" });
             Thread.Sleep(200);
@@ -79,7 +74,7 @@ namespace Codice.Client.Extension.Tests
 
             loader.Clean();
             loader.RequestTaskInfo(new[] { "a" });
-            Until(loader, () => loader.GetTaskInfoForBranch("a") != null);
+            Until(() => loader.GetTaskInfoForBranch("a") != null);
             Assert.Equal(new[] { "down", "a" }, mBatches);
         }
 
