@@ -9,8 +9,7 @@ namespace Codice.Client.Extension
 	public class PlasticTask
 	{
 		/// <summary>
-		/// Equality is by Id alone, but GetHashCode stays by reference, so equal tasks can hash
-		/// differently in hashtables.
+		/// Equality and the hash code are by Id alone.
 		/// </summary>
 		public override bool Equals(object obj)
 		{
@@ -27,7 +26,7 @@ namespace Codice.Client.Extension
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode ();
+			return ( mId == null ) ? 0 : mId.GetHashCode ();
 		}
 
 		public string Id

@@ -28,6 +28,7 @@ namespace Codice.Client.Extension.Tests
             Assert.True(new PlasticTask { Id = "1", Title = "a" }.Equals(new PlasticTask { Id = "1", Title = "b" }));
             Assert.False(new PlasticTask { Id = "1" }.Equals(new PlasticTask { Id = "2" }));
             Assert.False(new PlasticTask { Id = "1" }.Equals("1"));
+            Assert.True(new Hashtable { { new PlasticTask { Id = "1" }, "a" } }.ContainsKey(new PlasticTask { Id = "1" }));
 
             ArrayList tasks = new ArrayList { new PlasticTask { Id = "9" }, null, new PlasticTask { Id = "B" },
                 new PlasticTask { Id = "10" }, new PlasticTask { Id = "a" } };
