@@ -252,15 +252,15 @@ namespace Codice.Client.Extension
         {
             if (arrayIndex == -1)
             {
-                // Any non-null value is converted with ToString for string fields; a null value
-                // throws here.
+                // Any non-null value is converted with ToString for string fields; null is set
+                // as null.
                 if (field.FieldType == typeof(string))
                 {
                     //this is so that a string "hello" passed in as
                     //rtfSource.Text = hello  works
                     // strings are NOT object and without this it will throw a
                     // cast exception
-                    field.SetValue(target, val.ToString());
+                    field.SetValue(target, (val == null) ? null : val.ToString());
                 }
                 else
                 {
@@ -287,7 +287,7 @@ namespace Codice.Client.Extension
                     //rtfSource.Text = hello  works
                     // strings are NOT object and without this it will throw a
                     // cast exception
-                    prop.SetValue(target, val.ToString(), null);
+                    prop.SetValue(target, (val == null) ? null : val.ToString(), null);
                 }
                 else
                 {

@@ -46,7 +46,7 @@ namespace Codice.Client.Extension.Tests
         }
 
         [Fact]
-        public void SetValueRefusesPathsItCannotSet()
+        public void SetValueSetsNullAndRefusesPathsItCannotSet()
         {
             Tracker tracker = new Tracker();
 
@@ -61,6 +61,12 @@ namespace Codice.Client.Extension.Tests
 
             ObjectSolver.SetValue(tracker, "LabelsField[0]", "z");
             Assert.Equal("z", tracker.LabelsField[0]);
+
+            PlasticTask task = new PlasticTask { RepName = "r" };
+            ObjectSolver.SetValue(tracker, "Fields.Summary", null);
+            ObjectSolver.SetValue(task, "RepName", null);
+            Assert.Null(tracker.Fields.Summary);
+            Assert.Null(task.RepName);
         }
     }
 }
