@@ -32,8 +32,7 @@ namespace Codice.Client.Extension
             if ((changesets == null) || (changesets.Length == 0) || (linkedTasks == null))
                 return;
 
-            IList taskIds = null;
-            taskIds = ExtensionServices.GetTaskIds(linkedTasks);
+            IList taskIds = ExtensionServices.GetTaskIds(linkedTasks);
 
             // A null id list from the services means nothing is logged.
             if (taskIds == null)
@@ -56,13 +55,13 @@ namespace Codice.Client.Extension
             {
                 // The branch name serves as the key for finding the task; changesets without a
                 // branch are skipped.
-                string taskId = changesets[i].Branch;
-                if (taskId != null)
+                string branch = changesets[i].Branch;
+                if (branch != null)
                 {
                     // The resolved task id is passed on without a null check, so the subclass must
                     // handle a null id.
-                    string taskTaskId = GetTaskIdForBranch(taskId, changesets[i].Repository);
-                    LogCheckinOnTask(taskTaskId, changesets[i]);
+                    string taskId = GetTaskIdForBranch(branch, changesets[i].Repository);
+                    LogCheckinOnTask(taskId, changesets[i]);
                 }
             }
         }
