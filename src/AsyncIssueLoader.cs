@@ -47,7 +47,7 @@ namespace Codice.Client.Extension
 
 		public bool HashFinished
 		{
-			get { return mbHashFinished; }
+			get { return mbHasFinished; }
 		}
 
 		private void InternalLoad( )
@@ -62,7 +62,7 @@ namespace Codice.Client.Extension
 			finally
 			{
 				// Set before the event fires so handlers see the finished state and can load again.
-				mbHashFinished = true;
+				mbHasFinished = true;
 				lock( mLock )
 				{
 					mbIsRunning = false;
@@ -83,7 +83,7 @@ namespace Codice.Client.Extension
 
 		private IAsyncIssueLoad mExtension = null;
 		private Thread mThread = null;
-		private bool mbHashFinished = false;
+		private bool mbHasFinished = false;
 		private bool mbIsRunning = false;
 		private object mLock = new Object( );
 	}
