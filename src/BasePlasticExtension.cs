@@ -59,7 +59,7 @@ namespace Codice.Client.Extension
                 {
                     result.Add(int.Parse(taskId));
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
             }
@@ -74,8 +74,7 @@ namespace Codice.Client.Extension
         {
             // Ids pass through int, so "007" reaches LoadTask as "7".
             int[] ids = GetTaskIdsForChangeset(currentWkInfo, currentRepInfo, changesetspec);
-            PlasticTask[] result = LoadTask(GetStringsFromIds(ids), currentRepInfo.Name);
-            return result;
+            return LoadTask(GetStringsFromIds(ids), currentRepInfo.Name);
         }
 
         public virtual string GetTaskIdForBranch(string fullBranchName, string repName)
@@ -175,7 +174,7 @@ namespace Codice.Client.Extension
         {
             string[] strIds = new string[ids.Length];
             for (int i = 0; i < ids.Length; i++)
-                strIds[i] = "" + ids[i] + "";
+                strIds[i] = ids[i].ToString();
 
             return strIds;
         }
