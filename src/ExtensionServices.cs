@@ -62,9 +62,7 @@ namespace Codice.Client.Extension
         public static string GetTaskNameFromBranch(string branchName)
         {
             int forwardSlashIdx = branchName.LastIndexOf("/");
-            string result = branchName.Substring(forwardSlashIdx + 1);
-
-            return result;
+            return branchName.Substring(forwardSlashIdx + 1);
         }
 
         /// <summary>
@@ -143,9 +141,7 @@ namespace Codice.Client.Extension
 
             using (XmlReader xmlReader = XmlReader.Create(reader, settings))
             {
-                object retObj = serializer.Deserialize(xmlReader);
-
-                return retObj;
+                return serializer.Deserialize(xmlReader);
             }
         }
 
@@ -225,10 +221,7 @@ namespace Codice.Client.Extension
             FileStream fs = null;
             BaseExtensionConfiguration localConfiguration = GetLocalConfigForSaving(configfile, configuration);
             // A null merge result writes nothing and leaves the existing file untouched.
-            if (localConfiguration == null)
-            {
-            }
-            else
+            if (localConfiguration != null)
             {
                 try
                 {
@@ -338,7 +331,7 @@ namespace Codice.Client.Extension
 
             if (result.EndsWith(TASK_SEPARATOR))
             {
-                return result.Substring(0, result.Length - 1);
+                return result.Substring(0, result.Length - TASK_SEPARATOR.Length);
             }
 
             return result;
@@ -417,7 +410,7 @@ namespace Codice.Client.Extension
                     object value = ObjectSolver.GetValue(from, map.From);
                     ObjectSolver.SetValue(to, map.To, value);
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
             }
