@@ -74,8 +74,7 @@ namespace Codice.Client.Extension
         public static object ConstructObject(Type t)
         {
             ConstructorInfo constructor = t.GetConstructor(new Type[] { });
-            object result = constructor.Invoke(new object[] { });
-            return result;
+            return constructor.Invoke(new object[] { });
         }
 
         static void MergeFields(object initial, object overrides, object _default, object result)
