@@ -11,7 +11,7 @@ namespace Codice.Client.Extension
         {
             // Null target or a null/empty path yields null rather than throwing; SetValue throws
             // on the same input.
-            if (target == null || !((property != null) && (!property.Equals(string.Empty))))
+            if (target == null || property == null || property == string.Empty)
                 return null;
 
             // "A.B[2].C" splits into "A", "B[2]", "C"; each segment may carry one integer index.
@@ -308,7 +308,7 @@ namespace Codice.Client.Extension
             // The error message takes the index and the target as its two format arguments.
             CheckNull(typedArray, "Try to access {0} item of an array, "
                 + "but the target is not an array, it's ({1})", index, target);
-            typedArray.SetValue(val, index); ;
+            typedArray.SetValue(val, index);
 
         }
         #endregion
